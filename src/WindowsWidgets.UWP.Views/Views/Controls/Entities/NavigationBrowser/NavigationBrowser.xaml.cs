@@ -274,12 +274,13 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
             if (NavView.IsPaneOpen && (NavView.DisplayMode == Windows.UI.Xaml.Controls.NavigationViewDisplayMode.Compact || NavView.DisplayMode == Windows.UI.Xaml.Controls.NavigationViewDisplayMode.Minimal))
                 return false;
 
+            ContentFrame.GoBack();
             var page = this.Pages.FirstOrDefault(p => p.Page == ContentFrame.SourcePageType);
 
             if (page != null)
             {
-                ContentFrame.GoBack();
                 ContentFrame.DataContext = page.ViewModel;
+                this.currentPage = page.Page;
             }
 
             return true;
