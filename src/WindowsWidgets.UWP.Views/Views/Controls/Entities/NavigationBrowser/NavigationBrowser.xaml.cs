@@ -112,7 +112,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
             var assembly = browser.GetType().GetTypeInfo().Assembly;
             var assemblyName = Regex.Match(assembly.FullName, @"(?<ASSEMBLY>.*), Version").Groups["ASSEMBLY"].ToString();
 
-            foreach (var item in browser.NavigationBrowserItems)
+            foreach (var item in browser.NavigationBrowserItems ?? Enumerable.Empty<NavigationBrowserItem>())
             {
                 var type = assembly.DefinedTypes
                             .FirstOrDefault(ss => Regex.IsMatch(ss.AssemblyQualifiedName, @"(?<ASSEMBLYPATH>.*)\." + item.Page + ", " + assemblyName));
@@ -141,7 +141,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
                 .Add(new NavPage(key: item.Tag, type: type, viewModel: item.ViewModel));
             }
 
-            browser.NavView_Navigate(browser.NavigationBrowserItems.FirstOrDefault()?.Tag);
+            browser.NavView_Navigate(browser.NavigationBrowserItems?.FirstOrDefault()?.Tag);
         }
 
         private static void OnSettingsBrowserItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -152,7 +152,18 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
             var assembly = browser.GetType().GetTypeInfo().Assembly;
             var assemblyName = Regex.Match(assembly.FullName, @"(?<ASSEMBLY>.*), Version").Groups["ASSEMBLY"].ToString();
 
+            if (e.OldValue != null)
+            {
+                browser.Pages.Remove(browser.Pages.LastOrDefault(p => p.Tag == (e.OldValue as NavigationBrowserItem).Tag));
+            }
+
             var item = browser.SettingsBrowserItem;
+
+            if (item == null)
+            {
+                return;
+            }
+
             var type = assembly.DefinedTypes
                         .FirstOrDefault(ss => Regex.IsMatch(ss.AssemblyQualifiedName, @"(?<ASSEMBLYPATH>.*)\." + item.Page + ", " + assemblyName));
 
