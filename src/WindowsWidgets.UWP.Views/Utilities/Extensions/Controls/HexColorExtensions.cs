@@ -18,8 +18,7 @@ namespace WindowsWidgets.UWP.Views.Utilities.Extensions.Controls
             Color c;
             if (hex != null)
             {
-                string cleanString = hex;
-                cleanString = cleanString.Replace("#", string.Empty);
+                string cleanString = hex.Replace("#", string.Empty);
                 byte a = 255;
                 int start = 0;
                 //Getting alpha pieces.

@@ -101,8 +101,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.MasterDetail
             if (clicked != null)
             {
                 var assembly = typeof(EntityMasterDetail).GetTypeInfo().Assembly;
-                var assemblyNameObj = Regex.Match(assembly.FullName, @"(?<ASSEMBLY>.*), Version").Groups["ASSEMBLY"];
-                string assemblyName = assemblyNameObj.ToString();
+                string assemblyName = Regex.Match(assembly.FullName, @"(?<ASSEMBLY>.*), Version").Groups["ASSEMBLY"].ToString();
                 var detailType = assembly.DefinedTypes.FirstOrDefault(p => Regex
                                     .IsMatch(p.AssemblyQualifiedName,
                                     $@"(?<ASSEMBLYPATH>.*)\.{clicked.DetailPageName}, {assemblyName}")
