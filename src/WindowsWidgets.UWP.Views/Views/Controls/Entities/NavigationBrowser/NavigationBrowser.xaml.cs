@@ -303,7 +303,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
 
             if (ContentFrame.SourcePageType.Name == "MainPage")
             {
-                NavView.SelectedItem = (Windows.UI.Xaml.Controls.NavigationViewItem)NavView.SettingsItem;
+                NavView.SelectedItem = NavView.SettingsItem;
                 return;
             }
 
