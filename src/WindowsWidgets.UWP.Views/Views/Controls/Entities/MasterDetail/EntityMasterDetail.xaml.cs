@@ -30,7 +30,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.MasterDetail
             typeof(EntityMasterDetail),
             new PropertyMetadata(
                 null,
-                new PropertyChangedCallback(OnSearchResultBrowserItemChanged)
+                new PropertyChangedCallback(OnSearchResultTextChanged)
             )
         );
 
@@ -121,7 +121,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.MasterDetail
 
         }
 
-        private static void OnSearchResultBrowserItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnSearchResultTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
         }
 

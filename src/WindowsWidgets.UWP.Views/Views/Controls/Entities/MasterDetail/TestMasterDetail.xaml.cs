@@ -22,7 +22,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.MasterDetail
         );
 
         public static readonly DependencyProperty SearchResultItemsProperty = DependencyProperty.Register(
-            nameof(SearchResultText), typeof(string), typeof(TestMasterDetail), new PropertyMetadata(default, OnSearchResultBrowserItemChanged)
+            nameof(SearchResultText), typeof(string), typeof(TestMasterDetail), new PropertyMetadata(default, OnSearchResultTextChanged)
         );
 
         public static readonly DependencyProperty SelectedTabItemsProperty = DependencyProperty.Register(
@@ -115,7 +115,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.MasterDetail
 
         }
 
-        private static void OnSearchResultBrowserItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnSearchResultTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
 
         }

@@ -31,7 +31,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
 
         public static DependencyProperty SearchResultItemsProperty = DependencyProperty.Register(
                 "SearchResultText", typeof(string), typeof(NavigationBrowser),
-                new PropertyMetadata(null, OnSearchResultBrowserItemChanged));
+                new PropertyMetadata(null, OnSearchResultTextChanged));
 
         private IList<NavPage> Pages { get; set; } = new List<NavPage>();
 
@@ -176,7 +176,7 @@ namespace WindowsWidgets.UWP.Views.Views.Controls.Entities.NavigationBrowser
         {
         }
 
-        private static void OnSearchResultBrowserItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void OnSearchResultTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
         }
 
